@@ -31,7 +31,7 @@ namespace ShiZhong
         private RotateTransform mrt;
 
         [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize")]
-        public static extern int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minSize, IntPtr maxSize);
 
         [DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
         public static extern bool ReleaseCapture();
@@ -86,24 +86,25 @@ namespace ShiZhong
 
         private void tm_Tick(object sender, EventArgs e)
         {
-            lable1.Content = DateTime.Now.ToShortDateString()+"\r\n"+DateTime.Now.ToShortTimeString();
-            s = DateTime.Now.Second * 1000 + DateTime.Now.Millisecond;
+            DateTime now = DateTime.Now;
+            lable1.Content = now.ToShortDateString()+"\r\n"+now.ToShortTimeString();
+            s = now.Second * 1000 + now.Millisecond;
             miaozhen(s);
 
-            m = DateTime.Now.Minute * 60 * 1000 + s;
+            m = now.Minute * 60 * 1000 + s;
             fenzhen(m);
 
             // Hour is reduced to 0–12 so one full turn spans twelve hours; hours 0 and 12 both
             // give 0°, and 13 becomes 1. The minute and second milliseconds are added so the hour
             // hand moves between hour marks.
-            h = ((DateTime.Now.Hour > 12) ? DateTime.Now.Hour - 12 : DateTime.Now.Hour) * 3600 * 1000 + m;
+            h = ((now.Hour > 12) ? now.Hour - 12 : now.Hour) * 3600 * 1000 + m;
             shizhen(h);
 
             // The 10 ms timer lands in the 10 ms window at second 1, millisecond 210–219, at most
             // about once a minute; a late tick can skip that minute.
-            if (DateTime.Now.Second == 1)
+            if (now.Second == 1)
             {
-                if (DateTime.Now.Millisecond / 10 == 21)
+                if (now.Millisecond / 10 == 21)
                 {
                     ClearMemory();
                 }
@@ -119,7 +120,7 @@ namespace ShiZhong
             {
                 // Passing -1 for both sizes asks Windows to trim the working set; the collection
                 // above runs first so freed pages go with it.
-                SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, (IntPtr)(-1), (IntPtr)(-1));
             }
 
 
